@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class CoinSpread : MonoBehaviour
+{
+    public GameObject goldCoin;
+    public MonsterStats monsterStats;
+    public float spreadDuration;
+    private float durationBetweenSpread;
+    public float emition;
+    private Vector2 SpreadDistance;
+    private Vector3 SpreaddDistance;
+    private int i;
+    private bool Spread;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        i = monsterStats.reward;
+        durationBetweenSpread = spreadDuration / monsterStats.reward;
+    }
+
+    // Update is called once per frame
+    public void Update()
+    {
+        SpreadDistance = Random.insideUnitCircle * emition;
+        SpreaddDistance = new Vector3(transform.position.x + SpreadDistance.x, transform.position.y + SpreadDistance.y, 0);
+        
+        if (!Spread && i > 0)
+        {Instantiate(goldCoin, SpreaddDistance, Quaternion.identity);
+        Spread = true;
+        Invoke("Waiting", durationBetweenSpread);}
+    }
+    void Waiting()
+    {
+        i -= 1;
+        Spread = false;
+    }
+}

@@ -1,0 +1,78 @@
+using UnityEngine;
+
+public class MagicBubble : MonoBehaviour
+{
+    private Rigidbody2D rb;
+    public float horizontalSpeed;
+
+    //stats
+    public int damage;
+
+    //floaty
+    private bool HasRosen;
+    public float floatDuration;
+
+    public float verticalSpeed;
+
+    private float i;
+
+    public Vector2 knockback;
+
+    public GameObject bubbleParticle;
+
+    //monster stats
+    public ProjectileStats Stats;
+
+    public float knockbackMultiplier;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        rb = GetComponent<Rigidbody2D>();
+
+        damage = Stats.damage;
+        horizontalSpeed = Stats.speed;
+        knockbackMultiplier = Stats.knockbackMultiplier;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        Maintain();
+    }
+    void Maintain()
+    {
+        Vector2 vel = rb.velocity;
+        vel.x = transform.right.x * horizontalSpeed;
+
+        i += Time.deltaTime;
+
+        if (i >= floatDuration)
+        {
+            HasRosen = !HasRosen;
+            i = 0f;
+        }
+
+        if (!HasRosen)
+        {
+        vel.y = transform.up.y * verticalSpeed;
+        }
+
+        else if (HasRosen)
+        {
+        vel.y =-transform.up.y * verticalSpeed;
+
+        }
+        rb.velocity = vel;
+    }
+    void OnTriggerEnter2D(Collider2D col)
+    {
+        if (col.tag == "player")
+        {col.gameObject.GetComponentInParent<PlayerController>().ReceiveBulletDamage(damage, rb.velocity); Destroy();}
+
+        if(col.tag == "ground" || col.tag == "bullet")
+        {Instantiate(bubbleParticle, transform.position, transform.rotation); Destroy();}
+    }
+    void Destroy()
+    {Destroy(gameObject);}
+}
