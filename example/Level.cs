@@ -50,6 +50,7 @@ public static class Level
 
         skull = Make("FlyingSkull", 0, 0, null, "Untagged", FlyingLayer);
         Body(skull, 0);
+        Box(skull, 1, 1, false);
         Hitbox<enemyTrigger>(skull);
         var flyingSkull = skull.AddComponent<FlyingSkull>();
         flyingSkull.Stats = Monster(3, 2, 3, 3, new Vector2(6, 4));
@@ -57,6 +58,7 @@ public static class Level
 
         brain = Make("Brain", 0, 0, null, "Untagged", FlyingLayer);
         Body(brain, 0);
+        Box(brain, 1, 1, false);
         Make("FirePoint", 0.5f, 0, brain.transform).AddComponent<BrainFirePoint>();
         Hitbox<BrainTrigger>(brain);
         var brainBehavior = brain.AddComponent<BrainBehavior>();
@@ -175,10 +177,10 @@ public static class Level
         spawner.circleMultiplierBrain = 8;
         spawner.Mage = mage;
         spawner.MageSpawnRate = 12;
-        spawner.randLoc1 = Make("MageSpot1", -10, 0.5f).transform;
-        spawner.randLoc2 = Make("MageSpot2", -5, 0.5f).transform;
-        spawner.randLoc3 = Make("MageSpot3", 5, 0.5f).transform;
-        spawner.randLoc4 = Make("MageSpot4", 10, 0.5f).transform;
+        spawner.randLoc1 = Make("MageSpot1", -10, 0).transform;
+        spawner.randLoc2 = Make("MageSpot2", -5, 0).transform;
+        spawner.randLoc3 = Make("MageSpot3", 5, 0).transform;
+        spawner.randLoc4 = Make("MageSpot4", 10, 0).transform;
         spawner.randLoc5 = Make("MageSpot5", 20, 4).transform;
     }
 

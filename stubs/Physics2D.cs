@@ -126,8 +126,8 @@ namespace UnityEngine
                 body.velocity.y -= 9.81f * body.gravityScale * Time.deltaTime;
                 var own = colliders.Where(c => !c.isTrigger && c.attachedRigidbody == body).ToList();
                 var solids = colliders.Where(c => !c.isTrigger && c.attachedRigidbody == null).ToList();
-                Slide(body, own, solids, true);
-                Slide(body, own, solids, false);
+                body.transform.position += (Vector3)body.velocity * Time.deltaTime;
+                Collide(body, own, solids);
             }
 
             var touching = new HashSet<(Collider2D, Collider2D)>();
@@ -156,28 +156,27 @@ namespace UnityEngine
             contacts = touching;
         }
 
-        static void Slide(Rigidbody2D body, List<Collider2D> own, List<Collider2D> solids, bool alongX)
+        // Pushes the body out of each static collider it overlaps, along the axis it overlaps least, and stops it on that axis.
+        static void Collide(Rigidbody2D body, List<Collider2D> own, List<Collider2D> solids)
         {
-            var t = body.transform;
-            t.position += (Vector3)(alongX ? new Vector2(body.velocity.x, 0) : new Vector2(0, body.velocity.y)) * Time.deltaTime;
             foreach (var c in own)
             {
                 foreach (var s in solids)
                 {
                     Vector2 d = c.transform.position - s.transform.position;
                     var overlap = c.Extents + s.Extents - new Vector2(Mathf.Abs(d.x), Mathf.Abs(d.y));
-                    if (!Meet(c, s) || overlap.x <= 0.001f || overlap.y <= 0.001f)
+                    if (!Meet(c, s) || overlap.x <= 0 || overlap.y <= 0)
                     {
                         continue;
                     }
-                    if (alongX)
+                    if (overlap.x < overlap.y)
                     {
-                        t.position += new Vector3(d.x < 0 ? -overlap.x : overlap.x, 0, 0);
+                        body.transform.position += new Vector3(d.x < 0 ? -overlap.x : overlap.x, 0, 0);
                         body.velocity.x = 0;
                     }
                     else
                     {
-                        t.position += new Vector3(0, d.y < 0 ? -overlap.y : overlap.y, 0);
+                        body.transform.position += new Vector3(0, d.y < 0 ? -overlap.y : overlap.y, 0);
                         body.velocity.y = 0;
                     }
                 }
