@@ -121,11 +121,11 @@ namespace UnityEngine
         internal static void Step()
         {
             var colliders = Engine.Live<Collider2D>().ToList();
+            var solids = colliders.Where(c => !c.isTrigger && c.attachedRigidbody == null).ToList();
             foreach (var body in Engine.Live<Rigidbody2D>().ToList())
             {
                 body.velocity.y -= 9.81f * body.gravityScale * Time.deltaTime;
                 var own = colliders.Where(c => !c.isTrigger && c.attachedRigidbody == body).ToList();
-                var solids = colliders.Where(c => !c.isTrigger && c.attachedRigidbody == null).ToList();
                 body.transform.position += (Vector3)body.velocity * Time.deltaTime;
                 Collide(body, own, solids);
             }
