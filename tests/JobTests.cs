@@ -284,6 +284,12 @@ public class JobTests
         Run(1);
         var shot = GameObject.Find("EnemyBullet(Clone)").GetComponent<Rigidbody2D>().velocity;
         Assert.InRange(Angle(shot, toPlayer), 0.01f, 20);
+        var firePoint = gun.GetComponent<GunEnemy>().firePoint;
+        for (int i = 0; i < 20; i++)
+        {
+            Run(100);
+            Assert.InRange(Angle(firePoint.right, gun.right), 0, 10.01f);
+        }
     }
 
     [Fact]
@@ -363,12 +369,15 @@ public class JobTests
     public void SpawnerBringsSkullsBrainsAndMagesOnTime()
     {
         Load("GunTurret");
+        player.transform.position = new Vector3(-12, 0, 0);
         RunUntil(() => Count("FlyingSkull(Clone)") == 1);
         Assert.InRange(Time.time - start, 4.98f, 5.04f);
         Assert.InRange(GameObject.Find("FlyingSkull(Clone)").transform.position.y, 10, 15);
+        Assert.InRange(GameObject.Find("FlyingSkull(Clone)").transform.position.x, -20, -4);
         RunUntil(() => Count("Brain(Clone)") == 1);
         Assert.InRange(Time.time - start, 7.98f, 8.04f);
         Assert.InRange(GameObject.Find("Brain(Clone)").transform.position.y, 5, 8);
+        Assert.InRange(GameObject.Find("Brain(Clone)").transform.position.x, -20, -4);
         RunUntil(() => Count("Mage(Clone)") == 1);
         Assert.InRange(Time.time - start, 11.98f, 12.04f);
         Assert.Contains(GameObject.Find("Mage(Clone)").transform.position.x, new[] { -10f, -5, 5, 10, 20 });

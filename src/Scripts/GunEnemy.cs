@@ -38,7 +38,7 @@ public class GunEnemy : MonoBehaviour
     }
     void Shoot()
     {
-        firePoint.Rotate(0, 0, Random.Range(-lackofAccuracy, lackofAccuracy));
+        firePoint.localRotation = Quaternion.Euler(0, 0, Random.Range(-lackofAccuracy, lackofAccuracy));
         Instantiate(bulletPref, firePoint.position, firePoint.rotation);
         HasShot = true;
         Invoke("ReadyToAttack", attackSpeed);

@@ -40,8 +40,8 @@ public class Spawner : MonoBehaviour
     {
         transform.position = player.position;
 
-        OffsetFlyingSkull = Random.insideUnitCircle * circleMultiplierFlyingSkull;
-        OffsetBrain = Random.insideUnitCircle * circleMultiplierBrain;
+        OffsetFlyingSkull = (Vector2)player.position + Random.insideUnitCircle * circleMultiplierFlyingSkull;
+        OffsetBrain = (Vector2)player.position + Random.insideUnitCircle * circleMultiplierBrain;
 
         FindRandLoc();
 
