@@ -9,13 +9,13 @@ public class CoinSpread : MonoBehaviour
     public float emition;
     private Vector2 SpreadDistance;
     private Vector3 SpreaddDistance;
-    private int i;
+    private int coinsLeft;
     private bool Spread;
 
     // Start is called before the first frame update
     void Start()
     {
-        i = monsterStats.reward;
+        coinsLeft = monsterStats.reward;
         durationBetweenSpread = spreadDuration / monsterStats.reward;
     }
 
@@ -25,14 +25,14 @@ public class CoinSpread : MonoBehaviour
         SpreadDistance = Random.insideUnitCircle * emition;
         SpreaddDistance = new Vector3(transform.position.x + SpreadDistance.x, transform.position.y + SpreadDistance.y, 0);
         
-        if (!Spread && i > 0)
+        if (!Spread && coinsLeft > 0)
         {Instantiate(goldCoin, SpreaddDistance, Quaternion.identity);
         Spread = true;
         Invoke("Waiting", durationBetweenSpread);}
     }
     void Waiting()
     {
-        i -= 1;
+        coinsLeft -= 1;
         Spread = false;
     }
 }

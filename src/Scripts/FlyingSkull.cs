@@ -21,7 +21,7 @@ public class FlyingSkull : MonoBehaviour
 
     //move
     public bool IsKnocked;
-    private float knockbackDuration;
+    private float knockbackTimer;
     public Vector2 knockback;
     public Vector2 playerKnockback;
 
@@ -53,17 +53,17 @@ public class FlyingSkull : MonoBehaviour
 
         if (IsKnocked )
         { 
-        knockbackDuration += Time.deltaTime;
+        knockbackTimer += Time.deltaTime;
 
         rb.velocity = playerKnockback/3f;
 
         transform.Rotate(0,0,15f);
 
         }
-        if (knockbackDuration >= 0.15f)
+        if (knockbackTimer >= 0.15f)
         {
             IsKnocked = false;
-            knockbackDuration = 0f;
+            knockbackTimer = 0f;
         }
     }
 

@@ -14,7 +14,7 @@ public class MagicBubble : MonoBehaviour
 
     public float verticalSpeed;
 
-    private float i;
+    private float floatTimer;
 
     public Vector2 knockback;
 
@@ -45,12 +45,12 @@ public class MagicBubble : MonoBehaviour
         Vector2 vel = rb.velocity;
         vel.x = transform.right.x * horizontalSpeed;
 
-        i += Time.deltaTime;
+        floatTimer += Time.deltaTime;
 
-        if (i >= floatDuration)
+        if (floatTimer >= floatDuration)
         {
             HasRosen = !HasRosen;
-            i = 0f;
+            floatTimer = 0f;
         }
 
         if (!HasRosen)

@@ -5,7 +5,7 @@ public class ScreenShake : MonoBehaviour
     public float shakeAmt;
     public float shakeDuration;
     public bool MustShake;
-    private float i;
+    private float shakeTimer;
     public Vector2 ShakePos;
     // Start is called before the first frame update
     void Start()
@@ -19,10 +19,10 @@ public class ScreenShake : MonoBehaviour
         ShakePos = Random.insideUnitCircle * shakeAmt;
 
         if (MustShake)
-        {i+= Time.deltaTime;}
+        {shakeTimer+= Time.deltaTime;}
 
-        if (i >= shakeDuration)
+        if (shakeTimer >= shakeDuration)
         {MustShake = false;
-        i = 0f;}
+        shakeTimer = 0f;}
     }
 }

@@ -26,7 +26,7 @@ public class PlayerController : MonoBehaviour
     
     public float knockbackDuration;
     public bool IsKnocked = false;
-    private float i;
+    private float knockbackTimer;
 
     void Start()
     {
@@ -138,14 +138,14 @@ public class PlayerController : MonoBehaviour
     {
         if (IsKnocked)
         {
-            if (i >= knockbackDuration)
+            if (knockbackTimer >= knockbackDuration)
             {
                 IsKnocked = false;
-                i = 0;
+                knockbackTimer = 0;
             }
             else
             {
-                i += Time.deltaTime;
+                knockbackTimer += Time.deltaTime;
             }
         }
     }

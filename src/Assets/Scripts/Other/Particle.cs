@@ -3,7 +3,7 @@ using UnityEngine;
 public class Particle : MonoBehaviour
 {
     private ParticleSystem particle;
-    private float i;
+    private float lifeTimer;
     
     void Start()
     {
@@ -13,8 +13,8 @@ public class Particle : MonoBehaviour
 
     void Update()
     {
-        i += Time.deltaTime;
-        if(i > 2)
+        lifeTimer += Time.deltaTime;
+        if(lifeTimer > 2)
         {
             Destroy(gameObject);
         }
