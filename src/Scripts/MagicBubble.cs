@@ -9,7 +9,7 @@ public class MagicBubble : MonoBehaviour
     public int damage;
 
     //floaty
-    private bool HasRosen;
+    private bool HasRisen;
     public float floatDuration;
 
     public float verticalSpeed;
@@ -49,16 +49,16 @@ public class MagicBubble : MonoBehaviour
 
         if (floatTimer >= floatDuration)
         {
-            HasRosen = !HasRosen;
+            HasRisen = !HasRisen;
             floatTimer = 0f;
         }
 
-        if (!HasRosen)
+        if (!HasRisen)
         {
         vel.y = transform.up.y * verticalSpeed;
         }
 
-        else if (HasRosen)
+        else if (HasRisen)
         {
         vel.y =-transform.up.y * verticalSpeed;
 
