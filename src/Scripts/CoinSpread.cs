@@ -8,7 +8,7 @@ public class CoinSpread : MonoBehaviour
     private float durationBetweenSpread;
     public float emition;
     private Vector2 SpreadDistance;
-    private Vector3 SpreaddDistance;
+    private Vector3 SpreadPosition;
     private int coinsLeft;
     private bool Spread;
 
@@ -23,10 +23,10 @@ public class CoinSpread : MonoBehaviour
     public void Update()
     {
         SpreadDistance = Random.insideUnitCircle * emition;
-        SpreaddDistance = new Vector3(transform.position.x + SpreadDistance.x, transform.position.y + SpreadDistance.y, 0);
+        SpreadPosition = new Vector3(transform.position.x + SpreadDistance.x, transform.position.y + SpreadDistance.y, 0);
         
         if (!Spread && coinsLeft > 0)
-        {Instantiate(goldCoin, SpreaddDistance, Quaternion.identity);
+        {Instantiate(goldCoin, SpreadPosition, Quaternion.identity);
         Spread = true;
         Invoke("Waiting", durationBetweenSpread);}
     }

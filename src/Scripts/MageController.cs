@@ -103,9 +103,9 @@ public class MageController : MonoBehaviour
     }
     void Attack()
     {
-        Vector2 randAttackGenerator = new Vector2(firePoint.position.x, firePoint.position.y + Random.Range(0f, randAttackHeight));
+        Vector2 randAttackPosition = new Vector2(firePoint.position.x, firePoint.position.y + Random.Range(0f, randAttackHeight));
 
-        Instantiate(bubblePrefab, randAttackGenerator, transform.rotation);
+        Instantiate(bubblePrefab, randAttackPosition, transform.rotation);
 
         HasAttacked = true;
         Invoke("ReadyToAttack", attackSpeed);

@@ -6,19 +6,19 @@ public class Spawner : MonoBehaviour
     private bool HasSpawnedFlyingSkull;
     public GameObject FlyingSkull;
     public float FlyingSkullSpawnRate;
-    private Vector2 OffsetFlyingSkull;
+    private Vector2 SpawnPosFlyingSkull;
     public float circleMultiplierFlyingSkull;
 
     private bool HasSpawnedBrain;
     public GameObject Brain;
     public float BrainSpawnRate;
-    private Vector2 OffsetBrain;
+    private Vector2 SpawnPosBrain;
     public float circleMultiplierBrain;
 
     private bool HasSpawnedMage;
     public GameObject Mage;
     public float MageSpawnRate;
-    private Vector2 OffsetMage;
+    private Vector2 SpawnPosMage;
     public float circleMultiplierMage;
     public Transform player;
 
@@ -40,13 +40,13 @@ public class Spawner : MonoBehaviour
     {
         transform.position = player.position;
 
-        OffsetFlyingSkull = (Vector2)player.position + Random.insideUnitCircle * circleMultiplierFlyingSkull;
-        OffsetBrain = (Vector2)player.position + Random.insideUnitCircle * circleMultiplierBrain;
+        SpawnPosFlyingSkull = (Vector2)player.position + Random.insideUnitCircle * circleMultiplierFlyingSkull;
+        SpawnPosBrain = (Vector2)player.position + Random.insideUnitCircle * circleMultiplierBrain;
 
         FindRandLoc();
 
-        OffsetFlyingSkull.y = Mathf.Clamp(OffsetFlyingSkull.y, player.position.y + 10f, player.position.y + 15f);
-        OffsetBrain.y = Mathf.Clamp(OffsetBrain.y, player.position.y + 5f, player.position.y + 8f);
+        SpawnPosFlyingSkull.y = Mathf.Clamp(SpawnPosFlyingSkull.y, player.position.y + 10f, player.position.y + 15f);
+        SpawnPosBrain.y = Mathf.Clamp(SpawnPosBrain.y, player.position.y + 5f, player.position.y + 8f);
 
         if (!HasSpawnedFlyingSkull)
         {
@@ -66,17 +66,17 @@ public class Spawner : MonoBehaviour
     }
     void SpawnFlyingSkull()
     {
-        Instantiate(FlyingSkull, OffsetFlyingSkull, Quaternion.identity);
+        Instantiate(FlyingSkull, SpawnPosFlyingSkull, Quaternion.identity);
         HasSpawnedFlyingSkull = false;
     }
     void SpawnBrain()
     {
-        Instantiate(Brain, OffsetBrain, Quaternion.identity);
+        Instantiate(Brain, SpawnPosBrain, Quaternion.identity);
         HasSpawnedBrain = false;
     }
     void SpawnMage()
     {
-        Instantiate(Mage, OffsetMage, Quaternion.identity);
+        Instantiate(Mage, SpawnPosMage, Quaternion.identity);
         HasSpawnedMage = false;
     }
 
@@ -84,18 +84,18 @@ public class Spawner : MonoBehaviour
     {
         randnum = Random.Range(0,5);
         if (randnum == 0)
-        {OffsetMage = randLoc1.position;}
+        {SpawnPosMage = randLoc1.position;}
 
         if (randnum == 1)
-        {OffsetMage = randLoc2.position;}
+        {SpawnPosMage = randLoc2.position;}
 
         if (randnum == 2)
-        {OffsetMage = randLoc3.position;}
+        {SpawnPosMage = randLoc3.position;}
 
         if (randnum == 3)
-        {OffsetMage = randLoc4.position;}
+        {SpawnPosMage = randLoc4.position;}
 
         if (randnum == 4)
-        {OffsetMage = randLoc5.position;}
+        {SpawnPosMage = randLoc5.position;}
     }
 }
