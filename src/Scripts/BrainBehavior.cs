@@ -61,7 +61,7 @@ public class BrainBehavior : MonoBehaviour
         Speed = new Vector2(speed, speed);
 
         //2bm
-        firePoint = transform.GetChild(0).transform;
+        firePoint = transform.GetChild(0);
     }
 
     // Update is called once per frame

@@ -19,7 +19,7 @@ public class BrainTrigger : MonoBehaviour
 
         if (col.tag == "player")
         {
-            playerReference.ReceiveDamage(enemyReference.damage, transform.parent.transform, enemyReference.knockback);
+            playerReference.ReceiveDamage(enemyReference.damage, transform.parent, enemyReference.knockback);
         }
     }
 }

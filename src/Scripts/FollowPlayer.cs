@@ -9,7 +9,7 @@ public class FollowPlayer : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        shakeScript = UnityEngine.Object.FindObjectOfType<ScreenShake>();
+        shakeScript = Object.FindObjectOfType<ScreenShake>();
     }
 
     // Update is called once per frame

@@ -22,7 +22,7 @@ public class enemyTrigger : MonoBehaviour
 
         if (col.tag == "player")
         {
-            playerReference.ReceiveDamage(enemyReference.damage, transform.parent.transform, enemyReference.knockback);
+            playerReference.ReceiveDamage(enemyReference.damage, transform.parent, enemyReference.knockback);
             enemyReference.Death();
         }
     }
