@@ -5,14 +5,14 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The jobs of the game, played on example/'s scene; the turret is taken out unless a test is about it.
-public class JobTests
+// What the game does, played on example/'s scene; the turret is taken out unless a test is about it.
+public class GameTests
 {
     PlayerController player;
     Rigidbody2D body;
     float start;
 
-    public JobTests()
+    public GameTests()
     {
         Random.InitState(1);
         Input.held.Clear();
